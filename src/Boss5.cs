@@ -46,6 +46,8 @@ public class Boss5 : MonoBehaviour
 	public float AddRotationSpeedOnDie = 10;
 	private bool AntiClock = false;
 	public float SpeedForRun = 90;
+	// How long the boss's entrance lasts before the fight is launched.
+	public float LaunchDelay = 3;
 	public PlaySound BlastSound;
 	public PlaySound LaserSound;
 	private Animator anim;
@@ -56,6 +58,7 @@ public class Boss5 : MonoBehaviour
 	public void Start() {
 		GameGUI.Instance.StageMusic.Stop();
 		isLaunched = false;
+		StartCoroutine(Launch());
 		
 		//HP
 		_HP = GameGUI.Instance.UI_BossHP;
@@ -103,6 +106,10 @@ public class Boss5 : MonoBehaviour
 		}
 		// Detaching the pointer's grandparent keeps aiming unaffected by the boss's own movement.
 		pointer.transform.parent.transform.parent = null;
+	}
+	private IEnumerator Launch() {
+		yield return new WaitForSeconds(LaunchDelay);
+		isLaunched = true;
 	}
 	//Вызывается когда был убит npc например генератор
 	private void NPCDie(GameObject npc) {

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class UI_Mod : MonoBehaviour {
+	public ModInfo Mod;
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// Instance is set while the window is open.
+/// </summary>
+public class UI_Wnd_Lab : MonoBehaviour {
+	public static UI_Wnd_Lab Instance;
+	public void OnEnable(){
+		Instance = this;
+	}
+	public void OnDisable(){
+		Instance = null;
+	}
+}
