@@ -119,13 +119,13 @@ public static class Program {
 		var boss = Boss6();
 		var lasers = boss.LaserTurrets.GetComponent<TurretControl>().Turrets;
 		var centre = boss.CenterTurrets.GetComponents<Turret>();
-		Play(1.05f);
-		Say($"boulder dash {boss.BolderDush.activeSelf}, boss at z {boss.transform.position.z:F2}");
-		Play(1);
-		Say($"down: boss at z {boss.transform.position.z:F2}");
-		Play(0.5f);
-		Say($"back: boss at z {boss.transform.position.z:F2}, boulder {boss.BolderDush.activeSelf}");
-		Play(1.5f);
+		float far = 0;
+		for(int i = 0; i < 52; i++) {
+			Play(0.05f);
+			far = Mathf.Max(far, boss.transform.position.z);
+		}
+		Say($"boulder dash: the boss went from z 20.00 to {far:F2} and back to {boss.transform.position.z:F2}, boulder shown {boss.BolderDush.activeSelf}");
+		Play(0.9f);
 		Say($"Laser2: lasers on {lasers[0].enabled} {lasers[1].enabled} {lasers[2].enabled}");
 		Play(2);
 		Say($"Center3: centre turrets on {centre[0].enabled} {centre[1].enabled} {centre[2].enabled}, lasers shown {boss.LaserTurrets.activeSelf}");
