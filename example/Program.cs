@@ -119,11 +119,7 @@ public static class Program {
 		var boss = Boss6();
 		var lasers = boss.LaserTurrets.GetComponent<TurretControl>().Turrets;
 		var centre = boss.CenterTurrets.GetComponents<Turret>();
-		float far = 0;
-		for(int i = 0; i < 52; i++) {
-			Play(0.05f);
-			far = Mathf.Max(far, boss.transform.position.z);
-		}
+		float far = PlayFarthestZ(boss.transform, 2.6f);
 		Say($"boulder dash: the boss went from z 20.00 to {far:F2} and back to {boss.transform.position.z:F2}, boulder shown {boss.BolderDush.activeSelf}");
 		Play(0.9f);
 		Say($"Laser2: lasers on {lasers[0].enabled} {lasers[1].enabled} {lasers[2].enabled}");

@@ -23,6 +23,15 @@ public static class Scenes {
 	public static void Play(float seconds, float dt = 0.05f) {
 		for(int i = (int)Math.Round(seconds / dt); i > 0; i--) PlayerLoop.Frame(dt);
 	}
+	// Plays and returns the farthest z that the object reached.
+	public static float PlayFarthestZ(Transform t, float seconds) {
+		float far = t.position.z;
+		for(int i = (int)Math.Round(seconds / 0.05f); i > 0; i--) {
+			PlayerLoop.Frame(0.05f);
+			far = Mathf.Max(far, t.position.z);
+		}
+		return far;
+	}
 	// A shot of the player's: the collision message, then the damage.
 	public static void Shoot(NPCControl npc, float damage) {
 		var hit = new ContactPoint { point = npc.transform.position, normal = new Vector3(0.6f, 0.5f, -0.6f) };

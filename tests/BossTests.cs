@@ -153,12 +153,7 @@ public class BossTests : SceneTest {
 		var boss = Boss6();
 		var lasers = boss.LaserTurrets.GetComponent<TurretControl>().Turrets;
 		var centre = boss.CenterTurrets.GetComponents<Turret>();
-		float far = 0;
-		for(int i = 0; i < 52; i++) {
-			Play(0.05f);
-			far = Mathf.Max(far, boss.transform.position.z);
-		}
-		Assert.Equal(25, far, 4);
+		Assert.Equal(25, PlayFarthestZ(boss.transform, 2.6f), 4);
 		Assert.Equal(20, boss.transform.position.z, 4);
 		Play(0.9f);
 		Assert.True(boss.LaserTurrets.activeSelf);
