@@ -106,9 +106,8 @@ public class Boss6 : MonoBehaviour {
 		GetActivGenerators();
 		foreach(var n in _npc) {
 			n.isBoss = true;
-            // Health sums every child NPC, including the boss's own, so the bar cannot reach 1
-            // again after the start.
-            Health += n.Health;
+            // Health sums every child NPC but the boss's own, as the bar in Update does.
+            if (n != GetComponent<NPCControl>()) Health += n.Health;
 			n.OnDie += NPCDie;
 		}
 
@@ -139,7 +138,7 @@ public class Boss6 : MonoBehaviour {
         {
             if (n != Boss_npc) // Boss HP not added 
             {
-                _health += n.Health;
+                _health += Mathf.Max(n.Health, 0);
             }
         }
         // When all non-boss NPC health is gone the boss dies; Die runs each frame until Destroy

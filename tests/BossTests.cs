@@ -155,6 +155,7 @@ public class BossTests : SceneTest {
 		var centre = boss.CenterTurrets.GetComponents<Turret>();
 		Assert.Equal(25, PlayFarthestZ(boss.transform, 2.6f), 4);
 		Assert.Equal(20, boss.transform.position.z, 4);
+		Assert.Equal(1, GameGUI.Instance.UI_BossHP.fillAmount);
 		Play(0.9f);
 		Assert.True(boss.LaserTurrets.activeSelf);
 		Assert.True(!lasers[0].enabled && lasers[1].enabled && !lasers[2].enabled);
@@ -169,11 +170,11 @@ public class BossTests : SceneTest {
 			Assert.Equal(2, markers.Length);
 			foreach(var m in markers) {
 				Assert.Equal(boss.GenPlane[p], m.NPC.transform.parent.gameObject);
-				Shoot(m.NPC, 50);
+				Shoot(m.NPC, 60);
 			}
 			Play(2.1f);
 			if(p == 0) {
-				Assert.Equal(0.5f, GameGUI.Instance.UI_BossHP.fillAmount);
+				Assert.Equal(2f / 3, GameGUI.Instance.UI_BossHP.fillAmount, 3);
 				Assert.Equal((Quaternion.Euler(120, 0, 0) * Vector3.up).z, (ring.localRotation * Vector3.up).z, 3);
 			}
 		}
