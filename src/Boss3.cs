@@ -7,7 +7,7 @@ using UnityEngine.UI;
 /// Drives the boss from two lists: TimeLine loops by time, HealthLine fires once per entry as
 /// health drops. Hits during a knockout throw coins from the last contact point.
 /// </summary>
-[@AddComponentMenu("Game/Boss3")]
+[AddComponentMenu("Game/Boss3")]
 public class Boss3 : MonoBehaviour
 {
 	/// <summary>
@@ -348,11 +348,11 @@ public class Boss3 : MonoBehaviour
 			_st = 0;
 			if(Spark) {
 				//Создаем объект с монетами
-				GameObject go = (GameObject)Instantiate(Spark, _npc.LastHit.contacts[0].point, Quaternion.identity);
+				GameObject go = Instantiate(Spark, _npc.LastHit.contacts[0].point, Quaternion.identity);
 				//Берем с него скрипт
 				CoinBonus c = go.GetComponent<CoinBonus>();
 				//Если получили
-				if((bool)c) {
+				if(c) {
 					//С какой силай расскидывать
 					c.Velosity = -_npc.LastHit.contacts[0].normal;
 					// Coins fly against the hit normal, flattened to the horizontal plane, with a
