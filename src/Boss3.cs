@@ -23,9 +23,9 @@ public class Boss3 : MonoBehaviour
 	/// </summary>
 	public List<GameObject> DmgList;
 	/// <summary>
-	/// The mr list. Список мешей
+	/// The meshes of DmgList, hit during a knockout. Список мешей
 	/// </summary>
-	private List<MeshRenderer> mrList;
+	private List<MeshRenderer> _dmgMrList;
 	/// <summary>
 	/// The left cheeks.
 	/// </summary>
@@ -69,7 +69,7 @@ public class Boss3 : MonoBehaviour
 	//Текущая анимация рук
 	private string _TekArmAnim = string.Empty;
 	//Список объеков, на которые влияют попадания
-	private List<MeshRenderer> _mrList;
+	private List<MeshRenderer> _npcMrList;
 	//Отключен ли
 	private bool _KnokOut = false;
 	//Последнее значение жизни
@@ -108,16 +108,16 @@ public class Boss3 : MonoBehaviour
 	void Start() {
 		GameGUI.Instance.StageMusic.Stop();
 		//Формирование списка объектов
-		mrList = new List<MeshRenderer>();
+		_dmgMrList = new List<MeshRenderer>();
 		// With an empty DmgList the first MeshRenderer found under this object is the only
 		// knockout target.
 		if(DmgList.Count == 0) {
 			//Если вручную ничего не ввели добавляем объект с этого скрипта
-			mrList.Add(GetComponentInChildren<MeshRenderer>());
+			_dmgMrList.Add(GetComponentInChildren<MeshRenderer>());
 		}else {
 			//иначе добавляем то что нам ввели вручную.
 			foreach(GameObject go in DmgList) {
-				mrList.Add(go.GetComponent<MeshRenderer>());
+				_dmgMrList.Add(go.GetComponent<MeshRenderer>());
 			}
 		}
 		//Начинаем бой
@@ -140,8 +140,8 @@ public class Boss3 : MonoBehaviour
 		_health = _npc.Health;
 		_lastHealth = _health;
 		// Keeps the NPC's own renderer list so KnockIn can restore it after KnockOut swaps in
-		// mrList.
-		_mrList = _npc.mrList;
+		// _dmgMrList.
+		_npcMrList = _npc.mrList;
 		//Отключаем вообще все объекты от атаки
 		if(LeftCheeks) {
 			LeftCheeks.SetActive(false);
@@ -281,7 +281,7 @@ public class Boss3 : MonoBehaviour
 			KnockOutSound.Play();
 		}
 		_anim.SetBool("Damaged", true);
-		StartCoroutine(SetDmglist(mrList));
+		StartCoroutine(SetDmglist(_dmgMrList));
 		_KnokOut = true;
 	}
 
@@ -292,9 +292,9 @@ public class Boss3 : MonoBehaviour
 			KnockInSound.Play();
 		}
 		_anim.SetBool("Damaged", false);
-		// Knocking out swaps the damage list to mrList and back to _mrList, so the two calls must
-		// alternate.
-		StartCoroutine(SetDmglist(_mrList));
+		// Knocking out swaps the damage list to _dmgMrList and back to _npcMrList, so the two calls
+		// must alternate.
+		StartCoroutine(SetDmglist(_npcMrList));
 		_KnokOut = false;
 	}
 
