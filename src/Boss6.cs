@@ -37,7 +37,7 @@ public class Boss6 : MonoBehaviour {
 	Turret[] _CTurret;
 	NPCControl[] _npc;
 	//HP
-    private float Health = 0;
+    private float _fullHealth = 0;
     private float _health;
     private Image _HP = null;
 	private NPCControl Boss_npc;
@@ -106,12 +106,12 @@ public class Boss6 : MonoBehaviour {
 		GetActivGenerators();
 		foreach(var n in _npc) {
 			n.isBoss = true;
-            // Health sums every child NPC but the boss's own, as the bar in Update does.
-            if (n != GetComponent<NPCControl>()) Health += n.Health;
+            // _fullHealth sums every child NPC but the boss's own, as the bar in Update does.
+            if (n != GetComponent<NPCControl>()) _fullHealth += n.Health;
 			n.OnDie += NPCDie;
 		}
 
-        _health = Health;
+        _health = _fullHealth;
         //Показываем хп
         _HP = GameGUI.Instance.UI_BossHP;
         _HP.rectTransform.parent.parent.gameObject.SetActive(true);
@@ -144,7 +144,7 @@ public class Boss6 : MonoBehaviour {
         // When all non-boss NPC health is gone the boss dies; Die runs each frame until Destroy
         // takes effect at frame end.
         _health = Mathf.Max(_health, 0);
-        _HP.fillAmount = _health / Health;
+        _HP.fillAmount = _health / _fullHealth;
         if (_health <= 0)
         {
             StartCoroutine(Die());
