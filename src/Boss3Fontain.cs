@@ -26,14 +26,14 @@ public class Boss3Fontain : MonoBehaviour {
 	/// <summary>
 	/// Depth-first search by name over the whole hierarchy; returns the first match or null.
 	/// </summary>
-	private GameObject Get(GameObject br, string v) {
-		if(br.name == v){
-			return br;
+	private GameObject Get(GameObject go, string objName) {
+		if(go.name == objName){
+			return go;
 		}else{
-			for(int i = 0; i < br.transform.childCount; i++){
-				GameObject golf = Get(br.transform.GetChild(i).gameObject, v);
-				if(golf) {
-					return golf;
+			for(int i = 0; i < go.transform.childCount; i++){
+				GameObject found = Get(go.transform.GetChild(i).gameObject, objName);
+				if(found) {
+					return found;
 				}
 			}
 		}
