@@ -136,8 +136,7 @@ using UnityEngine.UI;
 	IEnumerator Scenario2(){
 		yield return new WaitForSeconds(StartTime);
 		// The hint appears only after GameTime reaches 600 and no blocking window is open.
-		var gt = 600f;
-		while(GameEnvironment.GameTime<gt){
+		while(GameEnvironment.GameTime<600f){
 			yield return null;
 		}
 		while(UI_Wnd_Lab.Instance || (UI_Wnd_IAP.Instance && UI_Wnd_IAP.Instance.IsShow) 
@@ -171,7 +170,7 @@ using UnityEngine.UI;
 	}
 	IEnumerator Scenario3(){
 		yield return new WaitForSeconds(StartTime);
-		var go = Instantiate(Pref);
+		Instantiate(Pref);
 		Tut.Done++;
 		Destroy(gameObject);
 	}

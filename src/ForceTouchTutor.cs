@@ -35,7 +35,6 @@ public class ForceTouchTutor : MonoBehaviour {
 			StartCoroutine(Scenario());
 	 }
 	 IEnumerator Scenario(){
-		float gt = 1800f;
 		TutorInfo slide = null;
 		foreach(var it in GameEnvironment.DataBase.Tutorials){
 			if(it.Id == "MainMenuSlideStage"){
@@ -50,7 +49,7 @@ public class ForceTouchTutor : MonoBehaviour {
 		}
 		yield return new WaitForSeconds(StartTime);
 		// The hint appears only after GameTime reaches 1800.
-		while(GameEnvironment.GameTime < gt){
+		while(GameEnvironment.GameTime < 1800f){
 			yield return null;
 		}
 		while(UI_Wnd_Lab.Instance ||  (UI_Wnd_IAP.Instance.IsShow) || UI_Wnd_PlayerInfo.Instance || UI_Pnl_Settings.Instance || UI_Wnd_StageInfo.Instance){
