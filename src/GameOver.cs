@@ -32,26 +32,26 @@ public class GameOver : MonoBehaviour {
 		Time.timeScale = 1;
 		ShipContol.Instance.DeActivateTurrets();
 		ShipContol.Instance.ControlType = ShipControlType.Non;
-		ShipContol.Instance.transform.localRotation = Quaternion.AngleAxis(0f,Vector3.forward);
+		ShipContol.Instance.transform.localRotation = Quaternion.identity;
 		// Cleared first so that GameOver(0f) runs its flow from a clean state.
 		CameraSlider.isGameOver = false;
 		CameraSlider.Instance.GameOver(0f);
 		yield return new WaitForSeconds(TimeToHyper);
-		var m = Instantiate(HyperExitPrefab,ShipContol.Player.transform.position,ShipContol.Player.transform.rotation);
-		var mm = Instantiate(MovePrefab,ShipContol.Player.transform.position,ShipContol.Player.transform.rotation);
+		var hyperExit = Instantiate(HyperExitPrefab,ShipContol.Player.transform.position,ShipContol.Player.transform.rotation);
+		var mover = Instantiate(MovePrefab,ShipContol.Player.transform.position,ShipContol.Player.transform.rotation);
 		// The real ship is hidden and the spawned MovePrefab stands in for it during the exit.
 		ShipContol.Player.SetActive(false);
 		yield return new WaitForSeconds(TimeToMove);
-		Destroy(m);
+		Destroy(hyperExit);
 		float t = 0;
 		while(t<TimeMove){
 			t+=Time.deltaTime;
-			if(mm)
-				mm.transform.position = Vector3.Lerp(mm.transform.position,mm.transform.position + ShipContol.Player.transform.forward* speed,Time.deltaTime *speed);
+			if(mover)
+				mover.transform.position = Vector3.Lerp(mover.transform.position,mover.transform.position + ShipContol.Player.transform.forward* speed,Time.deltaTime *speed);
 			yield return null;
 		}
-		if(mm)
-			Destroy(mm);
+		if(mover)
+			Destroy(mover);
 	}
 	#endregion
 }
